@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Stubs.Device;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Prirerix.Tests
+{
+    /// <summary>
+    /// One phone with the app for the whole test process, as MainPage keeps its state in statics;
+    /// its preferences live in a fresh file and its screen output is kept.
+    /// </summary>
+    public sealed class PhoneFixture
+    {
+        readonly StringWriter output = new StringWriter();
+
+        public PhoneFixture()
+        {
+            Environment.SetEnvironmentVariable("PRIRERIX_PREFERENCES", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".preferences"));
+            Console.SetOut(TextWriter.Synchronized(output));
+            Phone = Phone.Start(Assembly.Load("PrirerixDroid"), Path.Combine(AppContext.BaseDirectory, "web"));
+        }
+
+        public Phone Phone { get; }
+
+        /// <summary>What the phone printed besides its screens, read on its main thread.</summary>
+        public string Output => Phone.OnMain(() => output.ToString());
+
+        /// <summary>The screen once it shows text, within five seconds.</summary>
+        public string WaitFor(string text)
+        {
+            var clock = Stopwatch.StartNew();
+            string screen;
+            while (!(screen = Phone.Screen()).Contains(text) && clock.Elapsed < TimeSpan.FromSeconds(5))
+                Thread.Sleep(20);
+            return screen;
+        }
+
+        /// <summary>Back to the full grid, whatever the last test left.</summary>
+        public void Reset()
+        {
+            if (!Phone.Screen().Contains("picker"))
+                Phone.Back();
+            Phone.Pick("TumKanallar");
+        }
+    }
+
+    [CollectionDefinition("phone")]
+    public sealed class PhoneCollection : ICollectionFixture<PhoneFixture>
+    {
+    }
+}
