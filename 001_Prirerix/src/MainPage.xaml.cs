@@ -485,13 +485,10 @@ namespace Prirerix
             xKategoriSecici.SelectedIndexChanged += (e, s) =>
             {
                 sayacliReklamGoster();
-                for (int k = 0; k < kanallar.Count; k++)
-                {
-                    kanallar[k].kanalGoster(false);
-                }
 
                 // Index 1 is the "Favoriler" item, so the order of the Items.Add calls below must
-                // not change. Only non-favourite selections are stored in suanki_kategori.
+                // not change. Every selection is stored in suanki_kategori, so that
+                // favoriKanalYenidenSirala knows when the favourites view is showing.
                 if (xKategoriSecici.SelectedIndex != 1)
                 {
                     suanki_kategori = xKategoriSecici.SelectedItem.ToString();
@@ -499,6 +496,7 @@ namespace Prirerix
                 }
                 else
                 {
+                    suanki_kategori = "Favoriler";
                     kategoriyeGoreKanalGoster("Favoriler");
                 }
             };
@@ -1032,8 +1030,12 @@ namespace Prirerix
 
         public static void kategoriyeGoreKanalGoster(string p_kanalkategori)
         {
-            // Resets the placement cursor so the filtered channels fill the grid from the top-left
-            // cell.
+            // Takes every channel off the grid, then resets the placement cursor so the filtered
+            // channels fill the grid from the top-left cell.
+            for (int k = 0; k < kanallar.Count; k++)
+            {
+                kanallar[k].kanalGoster(false);
+            }
             top = 0; left = 0;
 
             if (p_kanalkategori != "Favoriler")
