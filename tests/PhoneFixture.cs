@@ -30,14 +30,14 @@ namespace Prirerix.Tests
         /// <summary>What the phone printed besides its screens, read on its main thread.</summary>
         public string Output => Phone.OnMain(() => output.ToString());
 
-        /// <summary>The screen once it shows text, within five seconds.</summary>
-        public string WaitFor(string text)
+        /// <summary>What read gives once it is done, or after five seconds.</summary>
+        public static T WaitFor<T>(Func<T> read, Func<T, bool> done)
         {
             var clock = Stopwatch.StartNew();
-            string screen;
-            while (!(screen = Phone.Screen()).Contains(text) && clock.Elapsed < TimeSpan.FromSeconds(5))
+            T seen;
+            while (!done(seen = read()) && clock.Elapsed < TimeSpan.FromSeconds(5))
                 Thread.Sleep(20);
-            return screen;
+            return seen;
         }
 
         /// <summary>Back to the full grid, whatever the last test left.</summary>

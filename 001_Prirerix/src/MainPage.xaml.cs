@@ -148,15 +148,15 @@ namespace Prirerix
             }
 
             /// <summary>
-            /// Steps through the backup links one per failure. Once the index reaches the array
-            /// length, the channel is reset to its first source and the page link is fetched again,
-            /// so the cycle starts over.
+            /// Steps through the backup links one per failure. On the failure after the last one,
+            /// the channel is reset to its first source and the page link is fetched again, so the
+            /// cycle starts over.
             /// </summary>
             public void yedekLinkeGecir()
             {
                 vac.Pause();
-                // With an empty backup array this branch is skipped and the counter immediately
-                // reaches the length, so every failure just reloads the original source.
+                // With an empty backup array this branch is skipped, so every failure just reloads
+                // the original source.
                 if (yedekKanalSira < kanalYedekLinkler.Length)
                 {
                     // Backup links are direct streams, so the source type is switched to Direkt.
@@ -164,9 +164,9 @@ namespace Prirerix
                     kanalGostericisi = KanalGosterici.Direkt;
                     kanalUrl = kanalYedekLinkler[yedekKanalSira];
                     vac.VideoSource = kanalUrl;
+                    yedekKanalSira++;
                 }
-                yedekKanalSira++;
-                if (yedekKanalSira >= kanalYedekLinkler.Length)
+                else
                 {
                     yedekKanalSiraSifirla();
                     // At this point kanalGostericisi is the original type again, so VideoPlayer

@@ -48,6 +48,8 @@ namespace Stubs.Device
         /// <summary>Runs work on the main thread and waits for it, passing on what it throws.</summary>
         public T OnMain<T>(Func<T> work)
         {
+            if (Thread.CurrentThread == Looper.MainLooper.Thread)
+                return work();
             var done = new TaskCompletionSource<T>();
             Looper.MainLooper.Post(_ =>
             {
