@@ -150,10 +150,7 @@ namespace Android.Views
     {
         public View(Content.Context context)
         {
-            Context = context;
         }
-
-        public Content.Context Context { get; }
     }
 
     [Flags]

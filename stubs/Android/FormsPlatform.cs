@@ -29,7 +29,6 @@ namespace Xamarin.Forms
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             Device.PlatformServices = new PlatformServices();
-            Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             DependencyService.Register<IDeserializer, Deserializer>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
@@ -174,8 +173,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public interface IVisualElementRenderer : IRegisterable
     {
-        VisualElement Element { get; }
-
         /// <summary>The native view that the element is shown as.</summary>
         global::Android.Views.View View { get; }
 
@@ -192,8 +189,6 @@ namespace Xamarin.Forms.Platform.Android
         public TView Element { get; private set; }
 
         public TNativeView Control { get; private set; }
-
-        VisualElement IVisualElementRenderer.Element => Element;
 
         global::Android.Views.View IVisualElementRenderer.View => Control;
 
@@ -256,12 +251,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public static int ToolbarResource { get; set; }
 
-        /// <summary>The application that LoadApplication shows.</summary>
-        public Application Application { get; private set; }
-
         protected void LoadApplication(Application application)
         {
-            Application = application;
             Platform.CreateRenderers(application.MainPage, this);
             application.MainPage.DescendantAdded += (sender, e) => Platform.CreateRenderers(e.Element, this);
             application.SendStart();

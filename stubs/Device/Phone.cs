@@ -26,7 +26,7 @@ namespace Stubs.Device
 
         public Activity Activity { get; private set; }
 
-        public Page Page => ((FormsAppCompatActivity)Activity).Application.MainPage;
+        public Page Page => Xamarin.Forms.Application.Current.MainPage;
 
         /// <summary>Starts the phone's web on webFolder and its main thread, then launches the app.</summary>
         public static Phone Start(Assembly app, string webFolder)
