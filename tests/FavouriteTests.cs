@@ -41,7 +41,7 @@ namespace Prirerix.Tests
             phone.Phone.Tap("| TRT 1 |");
             phone.Phone.Pick("Favoriler");
             var screen = phone.Phone.Screen();
-            Assert.Equal(new[] { "kanald.png", "trt1.png" }, screen.Split('\n').Where(l => l.Contains(" image ")).Select(l => l.Split(' ').Reverse().Skip(1).First()));
+            Assert.Equal(new[] { "kanald.png", "trt1.png" }, PhoneFixture.Lines(screen, " image ").Select(l => l.Split(' ').Reverse().Skip(1).First()));
             Assert.Contains("button \"Favorileri Temizle\"", screen);
 
             phone.Phone.Tap("Favorileri Temizle");

@@ -1,6 +1,5 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Prirerix.Tests.PhoneFixture;
 
 namespace Prirerix.Tests
 {
@@ -13,11 +12,6 @@ namespace Prirerix.Tests
         {
             this.phone = phone;
             phone.Reset();
-        }
-
-        static string[] Lines(string screen, string pattern)
-        {
-            return screen.Split('\n').Where(line => Regex.IsMatch(line, pattern)).ToArray();
         }
 
         [Fact]

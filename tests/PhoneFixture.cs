@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Stubs.Device;
 using Xunit;
@@ -29,6 +31,12 @@ namespace Prirerix.Tests
 
         /// <summary>What the phone printed besides its screens, read on its main thread.</summary>
         public string Output => Phone.OnMain(() => output.ToString());
+
+        /// <summary>The lines of a screen that match a regular expression.</summary>
+        public static string[] Lines(string screen, string pattern)
+        {
+            return screen.Split('\n').Where(line => Regex.IsMatch(line, pattern)).ToArray();
+        }
 
         /// <summary>What read gives once it is done, or after five seconds.</summary>
         public static T WaitFor<T>(Func<T> read, Func<T, bool> done)

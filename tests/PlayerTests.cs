@@ -45,7 +45,7 @@ namespace Prirerix.Tests
             int mark = phone.Output.Length;
             phone.Phone.Tap("teve2.png");
             var failures = PhoneFixture.WaitFor(
-                () => Output(mark).Split('\n').Where(l => l.StartsWith("[player] Failed")).ToArray(), f => f.Length >= 3);
+                () => PhoneFixture.Lines(Output(mark), @"^\[player\] Failed"), f => f.Length >= 3);
             phone.Phone.Back();
 
             Assert.Equal(new[]
@@ -68,7 +68,7 @@ namespace Prirerix.Tests
 
             Assert.Contains("native StartApp banner (loaded)", screen);
             Assert.Contains("picker \"Kategori Seç\"", screen);
-            Assert.Equal(75, screen.Split('\n').Count(l => l.Contains(" image ")));
+            Assert.Equal(75, PhoneFixture.Lines(screen, " image ").Length);
             Assert.DoesNotContain("video", screen);
             Assert.Equal(Xam.Plugins.VideoPlayer.MediaState.Paused, MainPage.vac.MediaState);
         }

@@ -100,9 +100,8 @@ namespace Stubs.Device
             {
                 Draw();
                 var picker = shown.OfType<Picker>().FirstOrDefault() ?? throw new ArgumentException("no picker on the screen");
-                if (!picker.Items.Contains(item))
-                    throw new ArgumentException("the picker has no " + item);
-                picker.SelectedIndex = picker.Items.IndexOf(item);
+                int index = picker.Items.IndexOf(item);
+                picker.SelectedIndex = index >= 0 ? index : throw new ArgumentException("the picker has no " + item);
             });
         }
 
