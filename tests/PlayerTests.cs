@@ -23,6 +23,8 @@ namespace Prirerix.Tests
         [Fact]
         public void Tapping_a_channel_plays_the_link_from_its_page()
         {
+            // Each channel reads its page when it is built; a tap before that plays no link.
+            PhoneFixture.WaitFor(() => MainPage.kanallar[0].kanalUrl, url => !string.IsNullOrEmpty(url));
             int mark = phone.Output.Length;
             bool loadingShown = phone.Phone.OnMain(() =>
             {
