@@ -15,7 +15,8 @@ namespace Prirerix.Tests
             Assert.Equal("a\nb", KelimeOkuyucu.RemoveEmptyLines("a\n  \nb"));
             Assert.Equal(2, KelimeOkuyucu.Count_lines("a\r\nb\r\n"));
             Assert.Equal("a" + NL + " b ", KelimeOkuyucu.HtmlToPlainText("a<br/><b>b</b>"));
-            Assert.True(KelimeOkuyucu.SatirBosmu("a b"));
+            Assert.True(KelimeOkuyucu.SatirBosmu("  "));
+            Assert.False(KelimeOkuyucu.SatirBosmu("a b"));
             Assert.True(KelimeOkuyucu.SatirBosmu(""));
             Assert.False(KelimeOkuyucu.SatirBosmu("ab"));
         }
@@ -25,8 +26,8 @@ namespace Prirerix.Tests
         {
             Assert.Equal("Elma", KelimeOkuyucu.Kelime_HarfCevir("elma", 0));
             Assert.Equal("elma", KelimeOkuyucu.Kelime_HarfCevir("elma", 9));
-            Assert.Equal(new[] { "a", "", "b" }, KelimeOkuyucu.kelimeleriOku("a  b c"));
-            Assert.Equal(new[] { "a", "b" }, KelimeOkuyucu.kelimeleriOku_isaretli("a,b,c", ","));
+            Assert.Equal(new[] { "a", "", "b", "c" }, KelimeOkuyucu.kelimeleriOku("a  b c"));
+            Assert.Equal(new[] { "a", "b", "c" }, KelimeOkuyucu.kelimeleriOku_isaretli("a,b,c", ","));
             Assert.Equal("ab", KelimeOkuyucu.Remove_AllWhiteSpace(" a \tb\n"));
             Assert.True(KelimeOkuyucu.kelime_varmi("elma", "bir Elma "));
             Assert.False(KelimeOkuyucu.kelime_varmi("armut", "bir elma "));
@@ -39,11 +40,11 @@ namespace Prirerix.Tests
             Assert.Throws<FormatException>(() => KelimeOkuyucu.Get_intFromString("abc"));
             Assert.Equal(3, KelimeOkuyucu.Get_smallestIntFromStringArray(new[] { "x7", "3y", "10" }));
 
-            var lines = new[] { "12) a", "b)" };
-            Assert.Equal(" a" + NL + "b" + NL, await KelimeOkuyucu.isaretliSayiSil(lines, ")"));
-            Assert.Equal(" a", lines[0]);
+            var lines = new[] { "12) a (12)", "b)" };
+            Assert.Equal(" a (12)" + NL + "b" + NL, await KelimeOkuyucu.isaretliSayiSil(lines, ")"));
+            Assert.Equal(" a (12)", lines[0]);
 
-            Assert.Equal("10. ab" + NL + "11. c" + NL, await KelimeOkuyucu.degistir_ArasiSayi(new[] { "3. a b", "4.c", "x", "5. d" }, 10));
+            Assert.Equal("10. ab" + NL + "11. c4" + NL, await KelimeOkuyucu.degistir_ArasiSayi(new[] { "3. a b", "4.c4", "x", "5. d" }, 10));
         }
 
         [Fact]

@@ -71,7 +71,8 @@ namespace Prirerix
         }
 
         /// <summary>
-        /// Each space ends a word, so two spaces in a row add an empty entry.
+        /// Each space ends a word, so two spaces in a row add an empty entry. The last word needs
+        /// no space after it.
         /// </summary>
         public static string[] kelimeleriOku(string satir_cumlesi)
         {
@@ -91,6 +92,10 @@ namespace Prirerix
                     words = "";
                     sayacc++;
                 }
+            }
+            if (words != "")
+            {
+                array.Add(words.ToString());
             }
             return array.ToArray();
 
@@ -114,6 +119,10 @@ namespace Prirerix
                     words = "";
                     sayacc++;
                 }
+            }
+            if (words != "")
+            {
+                array.Add(words.ToString());
             }
             return array.ToArray();
 
@@ -173,9 +182,9 @@ namespace Prirerix
 
                 for (int i = 0; i < rlines.Length; i++)
                 {
-                    // Removes every copy of the first number followed by isaret: "12) a" with ")"
-                    // gives " a". A line without digits loses every isaret.
-                    rlines[i] = rlines[i].Replace(Regex.Match(rlines[i], @"\d+").Value + isaret, string.Empty);
+                    // Removes the first number followed by isaret: "12) a" with ")" gives " a". A
+                    // line without digits loses its first isaret.
+                    rlines[i] = new Regex(Regex.Escape(Regex.Match(rlines[i], @"\d+").Value + isaret)).Replace(rlines[i], string.Empty, 1);
                     yeni_number_text += rlines[i] + Environment.NewLine;
                 }
 
@@ -199,7 +208,7 @@ namespace Prirerix
                         // number becomes start plus index: "3. a b" with start 10 gives "10. ab".
                         rlines[i] = KelimeOkuyucu.Remove_AllWhiteSpace(rlines[i]);
                         rlines[i] = rlines[i].Replace(".", ". ");
-                        rlines[i] = rlines[i].Replace(KelimeOkuyucu.Get_intFromString(rlines[i]).ToString(), (Yeni_sayi_baslangic + i).ToString()) + Environment.NewLine;
+                        rlines[i] = new Regex(KelimeOkuyucu.Get_intFromString(rlines[i]).ToString()).Replace(rlines[i], (Yeni_sayi_baslangic + i).ToString(), 1) + Environment.NewLine;
                     }
                     catch (Exception)
                     {
@@ -237,9 +246,8 @@ namespace Prirerix
 
         public static bool SatirBosmu(string satir)
         {
-            // An empty search text is contained in every word, so a line holding a space counts as
-            // empty here.
-            if (string.IsNullOrEmpty(satir) || KelimeOkuyucu.kelime_varmi("", satir))
+            // A line of only spaces, which kelimeleriOku splits into empty words, counts as empty.
+            if (string.IsNullOrEmpty(satir) || satir.Trim(' ') == string.Empty)
             {
                 return true;
             }
