@@ -255,11 +255,17 @@ namespace Prirerix
             private async void kanalAyarlaAsync()
             {
                 kanalUrl = await HTML_KanalLinkAlAsync(siteKanalUrl);
+                // The link goes to the player only while this channel is open on its page source,
+                // so it replaces neither a backup link nor another channel.
+                if (vac != null && suanki_kanal == this && kanalGostericisi == KanalGosterici.VideoPlayer)
+                {
+                    vac.VideoSource = kanalUrl;
+                }
             }
             /// <summary>
             /// With asyncmi true, the method returns before kanalUrl is set for VideoPlayer
-            /// channels. The player source assigned below is the previous value, and the await in
-            /// kanalAyarlaAsync does not push the new URL to vac.
+            /// channels. The player source assigned below is the previous value until
+            /// kanalAyarlaAsync pushes the new URL to vac.
             /// </summary>
             public void kanalAyarla(bool asyncmi)
             {
@@ -992,7 +998,7 @@ namespace Prirerix
                 case Xam.Plugins.VideoPlayer.MediaState.Failed:
                     GosterProgressBar(true);
                     // This async reload of the original link runs alongside yedekLinkeGecir, and
-                    // whichever finishes last sets vac.VideoSource.
+                    // reaches vac.VideoSource only if the channel is back on its page source by then.
                     kanal_YenidenGuncelle();
                     if (suanki_kanal != null)
                     {
