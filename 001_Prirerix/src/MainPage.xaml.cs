@@ -257,7 +257,7 @@ namespace Prirerix
                 kanalUrl = await HTML_KanalLinkAlAsync(siteKanalUrl);
                 // The link goes to the player only while this channel is open on its page source,
                 // so it replaces neither a backup link nor another channel.
-                if (vac != null && suanki_kanal == this && kanalGostericisi == KanalGosterici.VideoPlayer)
+                if (suanki_kanal == this && kanalGostericisi == KanalGosterici.VideoPlayer)
                 {
                     vac.VideoSource = kanalUrl;
                 }
