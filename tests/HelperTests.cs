@@ -54,7 +54,7 @@ namespace Prirerix.Tests
             var stream = new MemoryStream();
             (await source.Stream(default)).CopyTo(stream);
 
-            var file = Path.Combine(AppContext.BaseDirectory, "../../../../001_Prirerix/Images/canlitv724.png");
+            var file = Path.Combine(AppContext.BaseDirectory, "../../../../Prirerix/Images/canlitv724.png");
             Assert.Equal(File.ReadAllBytes(file), stream.ToArray());
         }
 
