@@ -16,11 +16,11 @@ namespace Prirerix.Droid
 		public AdInterstitial_Droid()
 		{
 			interstitialad = new StartAppAd(Android.App.Application.Context);
-			interstitialad.LoadAd(StartAppAd.AdMode.Automatıc);
+			interstitialad.LoadAd(StartAppAd.AdMode.Automatic);
 		}
 		public void LoadAd()
 		{
-			interstitialad.LoadAd(StartAppAd.AdMode.Automatıc);
+			interstitialad.LoadAd(StartAppAd.AdMode.Automatic);
 		}
 		/// <summary>
 		/// Reloads right after showing so the next ShowAd has an ad queued.
@@ -28,7 +28,7 @@ namespace Prirerix.Droid
 		public void ShowAd()
 		{
 			interstitialad.ShowAd();
-			interstitialad.LoadAd(StartAppAd.AdMode.Automatıc);
+			interstitialad.LoadAd(StartAppAd.AdMode.Automatic);
 		}
 	}
 }

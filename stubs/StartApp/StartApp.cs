@@ -15,7 +15,7 @@ namespace Com.Startapp.Android.Publish.AdsCommon
     {
         public enum AdMode
         {
-            Automatıc,
+            Automatic,
         }
 
         bool loaded;
