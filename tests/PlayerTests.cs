@@ -29,7 +29,7 @@ namespace Prirerix.Tests
             bool loadingShown = phone.Phone.OnMain(() =>
             {
                 phone.Phone.Tap("atv.png");
-                return MainPage.aw.IsVisible;
+                return MainPage.progressBar.IsVisible;
             });
             var screen = PhoneFixture.WaitFor(phone.Phone.Screen, s => s.Contains("Playing"));
 
@@ -72,7 +72,7 @@ namespace Prirerix.Tests
             Assert.Contains("picker \"Kategori Seç\"", screen);
             Assert.Equal(75, PhoneFixture.Lines(screen, " image ").Length);
             Assert.DoesNotContain("video", screen);
-            Assert.Equal(Xam.Plugins.VideoPlayer.MediaState.Paused, MainPage.vac.MediaState);
+            Assert.Equal(Xam.Plugins.VideoPlayer.MediaState.Paused, MainPage.videoPlayer.MediaState);
         }
     }
 }

@@ -26,8 +26,8 @@ namespace Prirerix
         static Random rastgeleSayi = new Random();
         static short reklamsayac = 0;
 
-        public static VideoPlayer vac;
-        public static SvgCachedImage aw;
+        public static VideoPlayer videoPlayer;
+        public static SvgCachedImage progressBar;
         public static StackLayout reklayout;
         public static Grid menulayout;
         public static ScrollView sc;
@@ -125,17 +125,17 @@ namespace Prirerix
                     menulayout.Children.Remove(xKategoriSecici);
                     reklamGoster();
                     Goster(banner, false);
-                    menulayout.Children.Add(vac);
-                    menulayout.Children.Add(aw);
-                    vac.VerticalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand;
-                    vac.HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand;
-                    aw.HorizontalOptions = Xamarin.Forms.LayoutOptions.Center;
-                    aw.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
+                    menulayout.Children.Add(videoPlayer);
+                    menulayout.Children.Add(progressBar);
+                    videoPlayer.VerticalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand;
+                    videoPlayer.HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand;
+                    progressBar.HorizontalOptions = Xamarin.Forms.LayoutOptions.Center;
+                    progressBar.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
                     // Reloads the channel link on every tap, so a stream left from a previous
                     // channel is replaced.
                     kanal_YenidenGuncelle();
-                    vac.AutoPlay = true;
-                    vac.Play();
+                    videoPlayer.AutoPlay = true;
+                    videoPlayer.Play();
                 };
                 p_menu.Children.Add(_kanal_img, p_left, p_top);
                 p_menu.Children.Add(_kanal_favekle, p_left, p_top);
@@ -154,7 +154,7 @@ namespace Prirerix
             /// </summary>
             public void yedekLinkeGecir()
             {
-                vac.Pause();
+                videoPlayer.Pause();
                 // With an empty backup array this branch is skipped, so every failure just reloads
                 // the original source.
                 if (yedekKanalSira < kanalYedekLinkler.Length)
@@ -163,7 +163,7 @@ namespace Prirerix
                     // yedekKanalSiraSifirla restores the original type.
                     kanalGostericisi = KanalGosterici.Direkt;
                     kanalUrl = kanalYedekLinkler[yedekKanalSira];
-                    vac.VideoSource = kanalUrl;
+                    videoPlayer.VideoSource = kanalUrl;
                     yedekKanalSira++;
                 }
                 else
@@ -173,7 +173,7 @@ namespace Prirerix
                     // channels re-scrape their page while Direkt channels reuse siteKanalUrl.
                     kanalAyarla(true);
                 }
-                vac.Play();
+                videoPlayer.Play();
             }
 
             public void favoriEkle()
@@ -259,13 +259,13 @@ namespace Prirerix
                 // so it replaces neither a backup link nor another channel.
                 if (suanki_kanal == this && kanalGostericisi == KanalGosterici.VideoPlayer)
                 {
-                    vac.VideoSource = kanalUrl;
+                    videoPlayer.VideoSource = kanalUrl;
                 }
             }
             /// <summary>
             /// With asyncmi true, the method returns before kanalUrl is set for VideoPlayer
             /// channels. The player source assigned below is the previous value until
-            /// kanalAyarlaAsync pushes the new URL to vac.
+            /// kanalAyarlaAsync pushes the new URL to videoPlayer.
             /// </summary>
             public void kanalAyarla(bool asyncmi)
             {
@@ -284,9 +284,9 @@ namespace Prirerix
                 {
                     kanalUrl = siteKanalUrl;
                 }
-                if (vac != null)
+                if (videoPlayer != null)
                 {
-                    vac.VideoSource = kanalUrl;
+                    videoPlayer.VideoSource = kanalUrl;
                 }
             }
         }
@@ -512,7 +512,7 @@ namespace Prirerix
             xKategoriSecici.HeightRequest = 50;
             xKategoriSecici.WidthRequest = 100;
 
-            vac = new VideoPlayer
+            videoPlayer = new VideoPlayer
             {
                 WidthRequest = 100,
                 HeightRequest = 100,
@@ -522,7 +522,7 @@ namespace Prirerix
                 BackgroundColor = Color.Black,
             };
 
-            aw = new SvgCachedImage
+            progressBar = new SvgCachedImage
             {
                 WidthRequest = 300,
                 HeightRequest = 300,
@@ -530,10 +530,10 @@ namespace Prirerix
                 Source = "videoyukleniyor.gif",
                 IsVisible = false,
             };
-            vac.VerticalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand;
-            vac.HorizontalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand;
-            aw.HorizontalOptions = Xamarin.Forms.LayoutOptions.Center;
-            aw.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
+            videoPlayer.VerticalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand;
+            videoPlayer.HorizontalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand;
+            progressBar.HorizontalOptions = Xamarin.Forms.LayoutOptions.Center;
+            progressBar.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
 
             kanalmenu = new Grid();
             kanalmenu.Margin = new Thickness(0, 200, 0, 0);
@@ -552,7 +552,7 @@ namespace Prirerix
             }
             menulayout.Children.Add(kanalmenu);
 
-            vac.MediaStateChanged += videoUpdate;
+            videoPlayer.MediaStateChanged += videoUpdate;
 
             kanalEkle("ATV", "atv.png", KanalKategori.Ulusal,
                 "http://www.livetvs.io/izle/atv.html",
@@ -933,10 +933,10 @@ namespace Prirerix
         }
         private static void GosterProgressBar(bool durum)
         {
-            if (aw != null)
+            if (progressBar != null)
             {
-                if (aw.IsVisible != durum)
-                    aw.IsVisible = durum;
+                if (progressBar.IsVisible != durum)
+                    progressBar.IsVisible = durum;
             }
         }
 
@@ -947,20 +947,20 @@ namespace Prirerix
 
         public static void geriTusBasinca()
         {
-            if (vac != null)
+            if (videoPlayer != null)
             {
-                vac.AutoPlay = false;
-                vac.Pause();
+                videoPlayer.AutoPlay = false;
+                videoPlayer.Pause();
             }
 
             // Assumes a channel is open. If back is pressed on the grid, suanki_kanal is null and
             // this call throws.
             suanki_kanal.yedekKanalSiraSifirla();
             suanki_kanal = null;
-            menulayout.Children.Remove(vac);
-            menulayout.Children.Remove(aw);
-            vac.VerticalOptions = LayoutOptions.CenterAndExpand;
-            vac.HorizontalOptions = LayoutOptions.CenterAndExpand;
+            menulayout.Children.Remove(videoPlayer);
+            menulayout.Children.Remove(progressBar);
+            videoPlayer.VerticalOptions = LayoutOptions.CenterAndExpand;
+            videoPlayer.HorizontalOptions = LayoutOptions.CenterAndExpand;
             Goster(banner, true);
             sc.IsEnabled = true;
             sc.ScrollToAsync(0, scroll_y, false);
@@ -974,17 +974,17 @@ namespace Prirerix
         {
             if (loglabel != null)
             {
-                loglabel.Text = vac.MediaState.ToString();
+                loglabel.Text = videoPlayer.MediaState.ToString();
             }
 
             // Completed and Failed both reload the link. Failed also moves to the next backup
             // link, so a live stream that ends is simply restarted.
-            switch (vac.MediaState)
+            switch (videoPlayer.MediaState)
             {
                 case Xam.Plugins.VideoPlayer.MediaState.Completed:
                     GosterProgressBar(true);
                     kanal_YenidenGuncelle();
-                    vac.Play();
+                    videoPlayer.Play();
                     break;
                 case Xam.Plugins.VideoPlayer.MediaState.Buffering:
                     GosterProgressBar(true);
@@ -998,7 +998,8 @@ namespace Prirerix
                 case Xam.Plugins.VideoPlayer.MediaState.Failed:
                     GosterProgressBar(true);
                     // This async reload of the original link runs alongside yedekLinkeGecir, and
-                    // reaches vac.VideoSource only if the channel is back on its page source by then.
+                    // reaches videoPlayer.VideoSource only if the channel is back on its page
+                    // source by then.
                     kanal_YenidenGuncelle();
                     if (suanki_kanal != null)
                     {
