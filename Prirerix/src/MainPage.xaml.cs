@@ -97,7 +97,7 @@ namespace Prirerix
                 if (favKanalmi)
                     MainPage.FavoriKanallar.Add(KanalId);
 
-                _kanal_favekle.Clicked += (e, s) =>
+                _kanal_favekle.Clicked += (sender, e) =>
                 {
                     MainPage.sayacliReklamGoster();
                     if (!favKanalmi)
@@ -113,7 +113,7 @@ namespace Prirerix
                 // Switches the page from the grid to the player. The grid and picker are taken out
                 // and the player and loading image are added, and geriTusBasinca reverses these
                 // steps.
-                _kanal_img.Clicked += (e, s) =>
+                _kanal_img.Clicked += (sender, e) =>
                 {
                     suanki_kanal = this;
                     // The scroll position is saved before scrolling to the top so that
@@ -318,26 +318,26 @@ namespace Prirerix
         /// </summary>
         public static string HTML_KanalLinkAl(string site)
         {
-            WebClient w = null;
+            WebClient web = null;
             try
             {
-                w = new WebClient();
-                string idx = w.DownloadString(new Uri(site));
-                return KanalAl(idx);
+                web = new WebClient();
+                string sourcecode = web.DownloadString(new Uri(site));
+                return KanalAl(sourcecode);
             }
             catch (Exception)
             {
-                if (w != null)
+                if (web != null)
                 {
-                    w.Dispose();
+                    web.Dispose();
                 }
                 return string.Empty;
             }
             finally
             {
-                if (w != null)
+                if (web != null)
                 {
-                    w.Dispose();
+                    web.Dispose();
                 }
             }
         }
@@ -410,7 +410,7 @@ namespace Prirerix
             string kanalResmi, KanalKategori kanalKategorisi, string kanalUrlsi, string[] kanalYedekLinkler,
             KanalGosterici kanalGostericisi)
         {
-            Kanal kanal1 = new Kanal(
+            Kanal kanal = new Kanal(
                  p_kanalId: kanalId,
                  kanalAdi: kanalAdi,
                  kanalResmi: kanalResmi,
@@ -429,7 +429,7 @@ namespace Prirerix
                 left = 0;
                 top++;
             }
-            kanallar.Add(kanal1);
+            kanallar.Add(kanal);
             kanalId++;
         }
 
@@ -452,7 +452,7 @@ namespace Prirerix
                 HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand,
                 VerticalOptions = Xamarin.Forms.LayoutOptions.Start,
             };
-            button_favKanalTemizle.Clicked += (e, s) =>
+            button_favKanalTemizle.Clicked += (sender, e) =>
             {
                 sayacliReklamGoster();
                 favoriKanallariTemizle();
@@ -488,7 +488,7 @@ namespace Prirerix
             xKategoriSecici.Items.Add(KanalKategori.Müzik.ToString());
             xKategoriSecici.Items.Add(KanalKategori.Ekonomi.ToString());
             xKategoriSecici.Items.Add(KanalKategori.Yemek.ToString());
-            xKategoriSecici.SelectedIndexChanged += (e, s) =>
+            xKategoriSecici.SelectedIndexChanged += (sender, e) =>
             {
                 sayacliReklamGoster();
 
