@@ -20,15 +20,14 @@ namespace Prirerix
 
             using (Stream stream = assembly.GetManifestResourceStream(path_and_imagefileName))
             {
-                long stream_length; ;
+                long stream_length;
                 stream_length = stream.Length;
                 data = new byte[stream_length];
                 stream.Read(data, 0, (int)stream_length);
             }
 
             // Each load gets a fresh stream over the same bytes.
-            var resim = ImageSource.FromStream(() => new MemoryStream((byte[])data));
-            return resim;
+            return ImageSource.FromStream(() => new MemoryStream(data));
         }
     }
 }

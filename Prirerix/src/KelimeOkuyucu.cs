@@ -48,26 +48,26 @@ namespace Prirerix
         public static string Kelime_HarfCevir(string kelime, int harf_no)
         { // burdaki no harfin yeridir. kaçıncı harf olduğunu soruyo
 
-            string yeniKelimee = "";
+            string yeniKelime = "";
             for (int i = 0; i < kelime.Length; i++)
             {
                 if (i == harf_no)
                 {
                     if (kelime[harf_no].ToString() == kelime[harf_no].ToString().ToUpper())
                     {
-                        yeniKelimee += kelime[harf_no].ToString().ToLower();
+                        yeniKelime += kelime[harf_no].ToString().ToLower();
                     }
                     else if (kelime[harf_no].ToString() == kelime[harf_no].ToString().ToLower())
                     {
-                        yeniKelimee += kelime[harf_no].ToString().ToUpper();
+                        yeniKelime += kelime[harf_no].ToString().ToUpper();
                     }
                 }
                 else
                 {
-                    yeniKelimee += kelime[i].ToString();
+                    yeniKelime += kelime[i].ToString();
                 }
             }
-            return yeniKelimee;
+            return yeniKelime;
         }
 
         /// <summary>
@@ -77,25 +77,25 @@ namespace Prirerix
         public static string[] kelimeleriOku(string satir_cumlesi)
         {
 
-            int sayacc = 0;
+            int sayac = 0;
             List<string> array = new List<string>();
-            string words = "";
+            string word = "";
             for (int i = 0; i < satir_cumlesi.Length; i++)
             {
                 if (satir_cumlesi[i].ToString() != " ")
                 {
-                    words += satir_cumlesi[i];
+                    word += satir_cumlesi[i];
                 }
                 else
                 {
-                    array.Add(words.ToString());
-                    words = "";
-                    sayacc++;
+                    array.Add(word);
+                    word = "";
+                    sayac++;
                 }
             }
-            if (words != "")
+            if (word != "")
             {
-                array.Add(words.ToString());
+                array.Add(word);
             }
             return array.ToArray();
 
@@ -103,26 +103,26 @@ namespace Prirerix
         public static string[] kelimeleriOku_isaretli(string satir_cumlesi, string isaret)
         {
 
-            int sayacc = 0;
+            int sayac = 0;
             List<string> array = new List<string>();
-            string words = "";
+            string word = "";
             for (int i = 0; i < satir_cumlesi.Length; i++)
             {
                 // Only a one-character isaret can ever equal a single character here.
                 if (satir_cumlesi[i].ToString() != isaret)
                 {
-                    words += satir_cumlesi[i];
+                    word += satir_cumlesi[i];
                 }
                 else
                 {
-                    array.Add(words.ToString());
-                    words = "";
-                    sayacc++;
+                    array.Add(word);
+                    word = "";
+                    sayac++;
                 }
             }
-            if (words != "")
+            if (word != "")
             {
-                array.Add(words.ToString());
+                array.Add(word);
             }
             return array.ToArray();
 
@@ -158,16 +158,16 @@ namespace Prirerix
 
         public static int Get_smallestIntFromStringArray(string[] word_array)
         {
-            int eniii = 9999999;
+            int enKucuk = 9999999;
             for (int i = 0; i < word_array.Length; i++)
             {
-                if (Get_intFromString(word_array[i]) < eniii)
+                if (Get_intFromString(word_array[i]) < enKucuk)
                 {
-                    eniii = KelimeOkuyucu.Get_intFromString(word_array[i]);
+                    enKucuk = KelimeOkuyucu.Get_intFromString(word_array[i]);
                 }
 
             }
-            return eniii;
+            return enKucuk;
 
         }
 
@@ -226,8 +226,8 @@ namespace Prirerix
 
         public static bool kelime_varmi(string varmi_kelime, string cumle)
         {
-            var sss = KelimeOkuyucu.kelimeleriOku(cumle);
-            foreach (var item in sss)
+            var kelimeler = KelimeOkuyucu.kelimeleriOku(cumle);
+            foreach (var item in kelimeler)
             {
 
                 if (item.Contains(varmi_kelime))
